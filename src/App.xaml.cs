@@ -24,19 +24,13 @@ namespace PhotoMash
             }
         }
 
-        /// <summary>
-        /// The frame that the phone opens the pages in.
-        /// </summary>
-        public PhoneApplicationFrame RootFrame { get; private set; }
-
         public App()
         {
             InitializeComponent();
 
             // The phone navigates to the manifest's default page in the root visual, which must be
             // a PhoneApplicationFrame.
-            RootFrame = new PhoneApplicationFrame();
-            RootVisual = RootFrame;
+            RootVisual = new PhoneApplicationFrame();
         }
 
         // A deactivated app may be ended without another event, so the settings are saved on

@@ -1,5 +1,5 @@
-// Stand-in for the phone's System.Windows.Media.Imaging.BitmapImage, which the renderer decodes.
-// SetSource only reads the stream to its end, as the phone does when it takes the picture.
+// Stand-in for the phone's System.Windows.Media.Imaging.BitmapImage. There is no renderer here to
+// decode the picture, so SetSource only reads the stream to its end.
 using System.IO;
 
 namespace System.Windows.Media.Imaging
