@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO.IsolatedStorage;
 using System.Windows;
 using PhotoMash.Models;
-using PhotoMash.Storage;
 using Xunit;
 
 namespace PhotoMash.Tests
@@ -46,7 +45,7 @@ namespace PhotoMash.Tests
             });
             settings.SaveToFile();
 
-            var loaded = Settings.FromFile();
+            var loaded = new MainViewModel().Settings;
 
             Assert.Equal("Hard", loaded.Difficulty);
             Assert.True(loaded.GameInProgress);
