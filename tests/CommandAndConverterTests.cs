@@ -50,6 +50,9 @@ namespace PhotoMash.Tests
             Assert.Equal(Visibility.Collapsed, converter.Convert(empty, null, null, null));
             Assert.Equal(Visibility.Visible, converter.Convert(empty, null, "invert", null));
             Assert.Equal(Visibility.Collapsed, converter.Convert(full, null, "Invert", null));
+            // A collection that is not bound yet counts as empty.
+            Assert.Equal(Visibility.Collapsed, converter.Convert(null, null, null, null));
+            Assert.Equal(Visibility.Visible, converter.Convert(null, null, "Invert", null));
         }
 
         [Fact]

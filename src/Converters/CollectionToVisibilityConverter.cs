@@ -12,13 +12,13 @@ namespace PhotoMash.Converters
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // Values that are not an ICollection become null here.
+            // Values that are not an ICollection become null here and count as empty.
             var collection = value as System.Collections.ICollection;
 
             if (parameter != null && parameter.ToString().Equals("Invert", StringComparison.CurrentCultureIgnoreCase))
-                return collection.Count > 0 ? Visibility.Collapsed : Visibility.Visible;
+                return collection != null && collection.Count > 0 ? Visibility.Collapsed : Visibility.Visible;
 
-            return collection.Count > 0 ? Visibility.Visible : Visibility.Collapsed;
+            return collection != null && collection.Count > 0 ? Visibility.Visible : Visibility.Collapsed;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
