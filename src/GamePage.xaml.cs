@@ -70,11 +70,11 @@ namespace PhotoMash
         {
             // Shuffle again while the fresh board already counts as solved. The first pass may
             // restore a saved game, but StartGame always clears GameInProgress, so any later pass
-            // deals a new random layout.
+            // deals a new random layout. A start that fails leaves no tiles, which ends the loop.
             do
             {
                 StartGame();
-            } while(HasWon());
+            } while(LayoutCanvas.Children.Count > 0 && HasWon());
 
             AdControl.AdControlError += AdControl_AdControlError;
         }
@@ -116,6 +116,11 @@ namespace PhotoMash
                 var segmentCount = GetSegmentCount(App.ViewModel.Settings);
                 newBitmapImage = null;
                 newBitmapImage = GetGameBoardBackground();
+                if (newBitmapImage == null)
+                {
+                    // The photo could not be read, and the player has already been sent back.
+                    return;
+                }
 
                 var segments = GetSegments(segmentCount);
                 if (settings.GameInProgress)
@@ -259,8 +264,8 @@ namespace PhotoMash
 
         private void EndGame()
         {
-            // Clears the tiles, the neighbour targets, the entry storyboards, the preview state
-            // and the counters, so StartGame always begins from an empty board.
+            // Clears the tiles, the neighbour targets, the entry storyboards and their delay, the
+            // preview state and the counters, so StartGame always begins from an empty board.
             possibleTargets.Clear();
             LayoutCanvas.Children.Clear();
             var storyboardKeys = new List<string>();
@@ -276,6 +281,7 @@ namespace PhotoMash
             {
                 LayoutCanvas.Resources.Remove(skey);
             }
+            animationDelay = 0;
 
             canExitPreview = true;
             if (isPreviewing)
@@ -549,6 +555,7 @@ namespace PhotoMash
                 MessageBox.Show("There has been a problem continuing the current game. Please try again or select a new game.", "Error!", MessageBoxButton.OK);
                 App.ViewModel.Settings.GameInProgress = false;
                 Dispatcher.BeginInvoke(() => NavigationService.Navigate(new Uri("/MainPage.xaml", UriKind.Relative)));
+                return null;
             }
             // The preview must be laid out and fully opaque while it is rendered into the
             // WriteableBitmap. It is hidden again right after, until the Preview state shows it.
