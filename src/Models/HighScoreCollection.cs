@@ -50,11 +50,11 @@ namespace PhotoMash.Models
 
             try
             {
-                // After an eleventh item is added, every entry older than the ten newest by Date
-                // is removed.
+                // After an eleventh item is added, every entry older than the ten newest by the
+                // selector is removed.
                 if (Count > 10)
                 {
-                    var items = Items.OrderByDescending(i => i.Date).Skip(10);
+                    var items = Items.OrderByDescending(func).Skip(10);
 
                     foreach (var item1 in items)
                     {
