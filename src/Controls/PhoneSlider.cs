@@ -32,7 +32,7 @@ namespace PhotoMash.Controls
                     clip.Width += 24.0;
 
                     // The margin is applied only when the resource holds a Thickness.
-                    var hMargin = this.Resources["PhoneHorizontalMargin"] as Thickness?;
+                    var hMargin = Application.Current.Resources["PhoneHorizontalMargin"] as Thickness?;
 
                     if (hMargin != null)
                     {
@@ -44,7 +44,7 @@ namespace PhotoMash.Controls
                     clip.Y -= 12.0;
                     clip.Height += 24.0;
 
-                    var vMargin = this.Resources["PhoneVerticalMargin"] as Thickness?;
+                    var vMargin = Application.Current.Resources["PhoneVerticalMargin"] as Thickness?;
 
                     if (vMargin != null)
                     {
