@@ -27,7 +27,7 @@ namespace PhotoMash.Converters
 
                     var bitmap = new BitmapImage();
 
-                    (bitmap as BitmapSource).SetSource(stream);
+                    bitmap.SetSource(stream);
 
                     result = bitmap;
                 }
