@@ -9,16 +9,16 @@ namespace PhotoMash.Models
     /// </summary>
     public class HighScoreCollection<T> : ObservableCollection<T> where T : HighScore
     {
-        private Func<T, DateTime> func;
+        private Func<T, DateTime> dateSelector;
 
         public HighScoreCollection()
         {
             new HighScoreCollection<HighScore>(hs => hs.Date);
         }
 
-        public HighScoreCollection(Func<T, DateTime> func)
+        public HighScoreCollection(Func<T, DateTime> dateSelector)
         {
-            this.func = func;
+            this.dateSelector = dateSelector;
         }
 
         protected override void InsertItem(int index, T item)
@@ -30,12 +30,12 @@ namespace PhotoMash.Models
             for (var i = 0; i < Count; i++)
             {
                 // When the date selector is null, it falls back to HighScore.Date.
-                if (func == null)
+                if (dateSelector == null)
                 {
-                    func = hs => hs.Date;
+                    dateSelector = hs => hs.Date;
                 }
 
-                if (func(item) > func(Items[i]))
+                if (dateSelector(item) > dateSelector(Items[i]))
                 {
                     base.InsertItem(i, item);
                     added = true;
@@ -54,11 +54,11 @@ namespace PhotoMash.Models
                 // selector is removed.
                 if (Count > 10)
                 {
-                    var items = Items.OrderByDescending(func).Skip(10);
+                    var oldItems = Items.OrderByDescending(dateSelector).Skip(10);
 
-                    foreach (var item1 in items)
+                    foreach (var oldItem in oldItems)
                     {
-                        RemoveItem(IndexOf(item1));
+                        RemoveItem(IndexOf(oldItem));
                     }
                 }      
             }
