@@ -54,10 +54,10 @@ namespace PhotoMash
 
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
-            var landscape = NavigationContext.QueryString["orientation"];
+            var orientationName = NavigationContext.QueryString["orientation"];
             // The "orientation" query string value is required. If it is missing, the lookup
             // throws, and a value that is not an orientation name fails Enum.Parse.
-            orientation = (PageOrientation)Enum.Parse(typeof(PageOrientation), landscape, true);
+            orientation = (PageOrientation)Enum.Parse(typeof(PageOrientation), orientationName, true);
             SetValue(OrientationProperty, orientation);
             // Only the orientation the game began in is supported, so the board layout and tile
             // sizes stay valid.
@@ -176,8 +176,7 @@ namespace PhotoMash
 
             difficulty = App.ViewModel.Difficulties[difficultyName];
 
-            var segmentCount = difficulty.Segments[orientation];
-            return segmentCount;
+            return difficulty.Segments[orientation];
         }
 
         private void RandomizeSegments(SegmentCount segmentCount, List<Rectangle> segments)
@@ -269,11 +268,11 @@ namespace PhotoMash
             possibleTargets.Clear();
             LayoutCanvas.Children.Clear();
             var storyboardKeys = new List<string>();
-            foreach (var i in LayoutCanvas.Resources)
+            foreach (var resource in LayoutCanvas.Resources)
             {
-                if (LayoutCanvas.Resources[i.Key] is Storyboard)
+                if (LayoutCanvas.Resources[resource.Key] is Storyboard)
                 {
-                    storyboardKeys.Add((string)i.Key);
+                    storyboardKeys.Add((string)resource.Key);
                 }
             }
 
@@ -326,7 +325,7 @@ namespace PhotoMash
             Storyboard.SetTargetName(ySkewAnimation, rect.Name);
             #endregion
 
-            #region Opactiy Animation
+            #region Opacity Animation
             var opacityAnimation = new DoubleAnimationUsingKeyFrames();
             opacityAnimation.KeyFrames.Add(new EasingDoubleKeyFrame { KeyTime = KeyTime.FromTimeSpan(TimeSpan.FromMilliseconds(0)), Value =0 });
             opacityAnimation.KeyFrames.Add(new EasingDoubleKeyFrame { KeyTime = KeyTime.FromTimeSpan(TimeSpan.FromMilliseconds(animationDuration)), Value = 1 });
@@ -449,11 +448,10 @@ namespace PhotoMash
         private void HighlightPossibleMoves(Rectangle rect)
         {
             var leftProperty = (double)rect.GetValue(Canvas.LeftProperty);
-            var topproperty = (double)rect.GetValue(Canvas.TopProperty);
+            var topProperty = (double)rect.GetValue(Canvas.TopProperty);
 
-            foreach (var r in LayoutCanvas.Children.OfType<Rectangle>())
+            foreach (var targetRect in LayoutCanvas.Children.OfType<Rectangle>())
             {
-                var targetRect = r;
                 var lp = (double)targetRect.GetValue(Canvas.LeftProperty);
                 var tp = (double)targetRect.GetValue(Canvas.TopProperty);
 
@@ -461,7 +459,7 @@ namespace PhotoMash
                 // Diagonal tiles never qualify.
                 if (lp.IsCloseTo(leftProperty - segmentWidth) || lp.IsCloseTo(leftProperty + segmentWidth))
                 {
-                    if (tp.IsCloseTo(topproperty))
+                    if (tp.IsCloseTo(topProperty))
                     {
                         targetRect.Opacity = .4;
                         possibleTargets.Add(targetRect, Direction.Horizontal);
@@ -470,7 +468,7 @@ namespace PhotoMash
 
                 // A vertical neighbour is one tile height above or below in the same column. The
                 // same tile cannot be both, so each key is added to possibleTargets only once.
-                if (tp.IsCloseTo(topproperty - segmentHeight) || tp.IsCloseTo(topproperty + segmentHeight))
+                if (tp.IsCloseTo(topProperty - segmentHeight) || tp.IsCloseTo(topProperty + segmentHeight))
                 {
                     if (lp.IsCloseTo(leftProperty))
                     {
